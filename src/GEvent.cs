@@ -1,0 +1,9 @@
+using UnityEngine;
+
+/// <summary>
+/// Empty type with no fields or behaviour of its own.
+/// </summary>
+public class GEvent
+{
+
+}
