@@ -1,0 +1,144 @@
+// Stand-in for the Unity engine (not the real engine): audio sources, camera, canvas, sprites,
+// animators, 2D colliders with a point raycast, and input set by the host.
+using System.Linq;
+
+namespace UnityEngine
+{
+    public class AudioSource : Behaviour
+    {
+        [SerializeField] float m_Volume = 1;
+        public AudioClip clip;
+        public bool loop;
+        public bool playOnAwake = true;
+        public bool mute;
+        bool playing, paused;
+
+        public float volume { get => m_Volume; set => m_Volume = Mathf.Clamp01(value); }
+        public float time { get; set; }
+        public bool isPlaying => playing && !paused;
+
+        public void Play() { playing = clip != null; paused = false; time = 0; }
+        public void Pause() => paused = true;
+        public void UnPause() => paused = false;
+        public void Stop() { playing = paused = false; time = 0; }
+
+        /// <summary>Moves the play position on by game time: at the clip's end it wraps when looping, else it stops.</summary>
+        internal void Advance(float seconds)
+        {
+            if (!isPlaying) return;
+            time += seconds;
+            if (time < clip.length) return;
+            if (loop && clip.length > 0) time %= clip.length;
+            else Stop();
+        }
+    }
+
+    public class Camera : Behaviour
+    {
+        public float orthographicSize = 5;
+        public float aspect = 16f / 9f;
+
+        public static Camera main => Object.FindObjectOfType<Camera>();
+
+        /// <summary>The stand-in's screen is the world: a screen point is the world point.</summary>
+        public Vector3 ScreenToWorldPoint(Vector3 position) => position;
+    }
+
+    public class Canvas : Behaviour
+    {
+        public Camera worldCamera;
+    }
+
+    public class SpriteRenderer : Behaviour
+    {
+        public Sprite sprite;
+        public Color color = Color.white;
+    }
+
+    /// <summary>Remembers the state it was told to play and its bools; it animates nothing.</summary>
+    public class Animator : Behaviour
+    {
+        readonly System.Collections.Generic.Dictionary<string, bool> bools = new System.Collections.Generic.Dictionary<string, bool>();
+
+        public string state { get; private set; }
+
+        public void Play(string stateName) => state = stateName;
+        public void CrossFade(string stateName, float transitionDuration) => state = stateName;
+        public void SetBool(string name, bool value) => bools[name] = value;
+        public bool GetBool(string name) => bools.TryGetValue(name, out bool value) && value;
+    }
+
+    public abstract class Collider2D : Behaviour
+    {
+        internal abstract bool Contains(Vector2 point);
+    }
+
+    public class CircleCollider2D : Collider2D
+    {
+        public float radius = 0.5f;
+
+        internal override bool Contains(Vector2 point) => Vector2.Distance(point, transform.position) <= radius;
+    }
+
+    public struct RaycastHit2D
+    {
+        public Collider2D collider { get; internal set; }
+    }
+
+    public static class Physics2D
+    {
+        /// <summary>With a zero direction: the topmost (nearest the camera, then newest) enabled collider holding the point.</summary>
+        public static RaycastHit2D Raycast(Vector2 origin, Vector2 direction)
+        {
+            Collider2D hit = Engine.Live<Collider2D>().Where(c => c.enabled && c.gameObject.activeInHierarchy && c.Contains(origin))
+                .Reverse().OrderBy(c => c.transform.position.z).FirstOrDefault();
+            return new RaycastHit2D { collider = hit };
+        }
+    }
+
+    public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
+
+    public struct Touch
+    {
+        public Vector2 position { get; set; }
+        public TouchPhase phase { get; set; }
+    }
+
+    /// <summary>The host sets the input for the next frame; it holds for that one frame.</summary>
+    public static class Input
+    {
+        static Touch[] nextTouches = new Touch[0];
+        static bool nextButton, button, previousButton;
+        static Vector3 nextMouse;
+
+        public static Touch[] touches { get; private set; } = new Touch[0];
+        public static Vector3 mousePosition { get; private set; }
+
+        public static bool GetMouseButton(int index) => index == 0 && button;
+        public static bool GetMouseButtonDown(int index) => index == 0 && button && !previousButton;
+
+        public static void SetTouches(params Touch[] next) => nextTouches = next;
+
+        public static void SetMouse(Vector3 position, bool held)
+        {
+            nextMouse = position;
+            nextButton = held;
+        }
+
+        internal static void Advance()
+        {
+            touches = nextTouches;
+            nextTouches = new Touch[0];
+            previousButton = button;
+            button = nextButton;
+            mousePosition = nextMouse;
+        }
+
+        internal static void Reset()
+        {
+            nextTouches = touches = new Touch[0];
+            nextButton = button = previousButton = false;
+            nextMouse = mousePosition = Vector3.zero;
+        }
+    }
+}
