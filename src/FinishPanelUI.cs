@@ -1,5 +1,3 @@
-using Candlelight;
-using DG.Tweening;
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine.UI;

@@ -186,6 +186,6 @@ public class HoldSystem : MonoBehaviour
 
     private void ChangeColor(Color newColor)
     {
-
+        GetComponent<SpriteRenderer>().color = newColor;
     }
 }

@@ -15,6 +15,7 @@ public class SongInfoView : MonoBehaviour
 
     }
 	public void Setlevel(int index){
+		txtLevel.text = "☆" + index.ToString();
 
 		for(int i =0;i < levelView.Length;i++)
 		{

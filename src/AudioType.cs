@@ -1,0 +1,1 @@
+public enum AudioType { Sound, Music, Song }

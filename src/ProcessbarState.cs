@@ -1,0 +1,1 @@
+public enum ProcessbarState { Fill, Empty }

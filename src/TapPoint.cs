@@ -1,0 +1,1 @@
+public enum TapPoint { Great, Nice, Bad, Miss }

@@ -1,0 +1,4 @@
+namespace ZenmeRex
+{
+	public enum Option { Tranform, Vector }
+}
