@@ -177,7 +177,7 @@ namespace UnityEngine
         {
             if (info.Kind != JsonTypeInfoKind.Object) return;
             foreach (JsonPropertyInfo property in info.Properties.ToList())
-                if (!(property.AttributeProvider is FieldInfo field) || field.IsNotSerialized)
+                if (!(property.AttributeProvider is FieldInfo field) || field.IsDefined(typeof(NonSerializedAttribute)))
                     info.Properties.Remove(property);
             foreach (FieldInfo field in Cloner.SerializedFields(info.Type).Where(f => !f.IsPublic))
             {

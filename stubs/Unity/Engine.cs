@@ -40,19 +40,28 @@ namespace UnityEngine
             Input.Advance();
             foreach (AudioSource source in Live<AudioSource>().ToList()) source.Advance(Time.deltaTime);
             SendMouseMessages();
-            List<MonoBehaviour> behaviours = Live<MonoBehaviour>().ToList();
-            foreach (MonoBehaviour b in behaviours)
-                if (Running(b) && !b.started) { b.started = true; Send(b, "Start"); }
-            foreach (MonoBehaviour b in behaviours) if (Running(b)) Send(b, "Update");
+            List<MonoBehaviour> behaviours = StartNew();
+            foreach (MonoBehaviour b in behaviours) if (Running(b) && b.started) Send(b, "Update");
             foreach (MonoBehaviour b in behaviours)
             {
                 foreach (Coroutine c in b.coroutines.ToList()) if (b && b.gameObject.activeInHierarchy) c.Step();
                 b.coroutines.RemoveAll(c => c.done);
             }
-            foreach (MonoBehaviour b in behaviours) if (Running(b)) Send(b, "LateUpdate");
+            foreach (MonoBehaviour b in behaviours) if (Running(b) && b.started) Send(b, "LateUpdate");
             EndOfFrame();
         }
 
+        /// <summary>Calls Start once on each running behaviour before its first Update.</summary>
+        static List<MonoBehaviour> StartNew()
+        {
+            List<MonoBehaviour> behaviours = Live<MonoBehaviour>().ToList();
+            foreach (MonoBehaviour b in behaviours)
+                if (Running(b) && !b.started) { b.started = true; Send(b, "Start"); }
+            return behaviours;
+        }
+
+        /// <summary>Destroys what was destroyed this frame and loads the scenes asked for; a loaded scene is started
+        /// at once, so nothing reaches it between its load and its Start.</summary>
         internal static void EndOfFrame()
         {
             while (destroyQueue.Count > 0 || loadQueue.Count > 0)
@@ -65,6 +74,7 @@ namespace UnityEngine
                     Action load = loadQueue[0];
                     loadQueue.RemoveAt(0);
                     load();
+                    StartNew();
                 }
             }
         }

@@ -32,7 +32,7 @@ namespace UnityEngine
             return result;
         }
 
-        public override string ToString() => $"({x:0.##}, {y:0.##})";
+        public override string ToString() => $"({Math.Round(x, 2) + 0.0}, {Math.Round(y, 2) + 0.0})";
     }
 
     [Serializable]
@@ -94,7 +94,7 @@ namespace UnityEngine
             return output;
         }
 
-        public override string ToString() => $"({x:0.##}, {y:0.##}, {z:0.##})";
+        public override string ToString() => $"({Math.Round(x, 2) + 0.0}, {Math.Round(y, 2) + 0.0}, {Math.Round(z, 2) + 0.0})";
     }
 
     [Serializable]

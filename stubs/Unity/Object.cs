@@ -225,7 +225,7 @@ namespace UnityEngine
         {
             for (Type t = type; t != null && t != typeof(Object) && t != typeof(object); t = t.BaseType)
                 foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-                    if (!f.IsNotSerialized && (f.IsPublic || f.IsDefined(typeof(SerializeField))))
+                    if (!f.IsDefined(typeof(NonSerializedAttribute)) && (f.IsPublic || f.IsDefined(typeof(SerializeField))))
                         yield return f;
         }
 
@@ -280,7 +280,7 @@ namespace UnityEngine
                 foreach (object item in (IList)value) result.Add(Copy(item, map));
                 return result;
             }
-            if (!type.IsSerializable) return value;
+            if (!type.IsDefined(typeof(SerializableAttribute))) return value;
             object copy = System.Runtime.CompilerServices.RuntimeHelpers.GetUninitializedObject(type);
             foreach (FieldInfo f in SerializedFields(type)) f.SetValue(copy, Copy(f.GetValue(value), map));
             return copy;
