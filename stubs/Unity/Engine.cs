@@ -22,6 +22,11 @@ namespace UnityEngine
         /// <summary>Clears every object, scene load, the clock and input: a fresh start for a test.</summary>
         public static void Reset()
         {
+            foreach (GameObject go in objects)
+            {
+                go.destroyed = true;
+                go.components.ForEach(c => c.destroyed = true);
+            }
             objects.Clear();
             destroyQueue.Clear();
             loadQueue.Clear();

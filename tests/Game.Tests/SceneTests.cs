@@ -1,0 +1,142 @@
+using System.Text.RegularExpressions;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using Xunit;
+
+/// <summary>The jobs, played through the example's scenes with its typed commands.</summary>
+public class SceneTests : GameTest
+{
+    public SceneTests()
+    {
+        CharacterSelectionScrollView.currentSelected = 0;
+        SongSelection.currentSelected = 0;
+        Scenes.Register();
+        SceneManager.LoadScene(SceneName.SCENE_START);
+        Commands.Wait(0);
+    }
+
+    protected static string Run(params string[] lines)
+    {
+        string output = "";
+        foreach (string line in lines)
+            output = Commands.Run(line);
+        return output;
+    }
+
+    protected static string Scene => SceneManager.GetActiveScene().name;
+
+    /// <summary>Taps the first note collider that `show` lists.</summary>
+    protected static void TapShownNote()
+    {
+        Match note = Regex.Match(Commands.Show(), @"collider at \((\S+), (\S+)\)");
+        Assert.True(note.Success, Commands.Show());
+        Run("tap " + note.Groups[1].Value + " " + note.Groups[2].Value);
+    }
+
+    protected static void ToSongSelection()
+    {
+        Run("click btn_start", "wait 1.5", "click btn_character 1", "click btnSelected", "wait 2");
+        Assert.Equal(SceneName.SCENE_SONG_SELECTION, Scene);
+    }
+
+    [Fact]
+    public void TitleStartReachesCharacterSelectionAfterTheSound()
+    {
+        Run("click btn_start");
+        Assert.Equal(SceneName.SCENE_START, Scene);
+        Run("wait 1.5");
+        Assert.Equal(SceneName.SCENE_CHARACTER_SELECTION, Scene);
+    }
+
+    [Fact]
+    public void OnlyAnUnlockedCharacterLeadsToSongSelection()
+    {
+        Run("click btn_start", "wait 1.5", "click btn_character 2", "click btnSelected", "wait 2");
+        Assert.Equal(SceneName.SCENE_CHARACTER_SELECTION, Scene);
+        Assert.Contains("btnSelected: button, image spr_unlock", Commands.Show());
+
+        Run("click btn_character 1", "click btnSelected", "wait 2");
+        Assert.Equal(SceneName.SCENE_SONG_SELECTION, Scene);
+    }
+
+    [Fact]
+    public void SongPagesShowEachSongAndConfirmGoesToTheTutorialFirstThenToPlay()
+    {
+        PlayerPrefs.SetInt(SongPref.score + 1, 4321);
+        ToSongSelection();
+        string first = Commands.Show();
+        foreach (string shown in new[] { "\"Morning Light\"", "\"歌唱 : Aoi\"", "\"☆2\"", "txtHightscore: \"NEW SCORE\"" })
+            Assert.Contains(shown, first);
+        string second = Run("drag scrollSnapRect 0 180", "wait 1", "show");
+        foreach (string shown in new[] { "\"Night Run\"", "\"歌唱 : Ren\"", "\"☆4\"", "txtHightscore: \"4321\"" })
+            Assert.Contains(shown, second);
+
+        Run("click btnSelected");
+        Assert.Contains("popupSongConfirm: panel", Commands.Show());
+        Run("click btnOk", "wait 1");
+        Assert.Equal(SceneName.TUTORIAL, Scene);
+        Assert.Equal(1, PlayerPrefs.GetInt("SelectedSong"));
+
+        SceneManager.LoadScene(SceneName.SCENE_SONG_SELECTION);
+        Run("wait 0.5", "click btnSelected", "click btnOk", "wait 1");
+        Assert.Equal(SceneName.SCENE_MAIN_PLAY, Scene);
+    }
+
+    [Fact]
+    public void LockedSongStaysLockedUnpaidAndStaysUnlockedOncePaid()
+    {
+        ToSongSelection();
+        Run("drag scrollSnapRect 0 400", "wait 1", "click btnSelected");
+        string unpaid = Commands.Show();
+        Assert.Contains("btnSelected: button, image btn_lock", unpaid);
+        Assert.DoesNotContain("popupSongConfirm", unpaid);
+
+        Billing.Store.AnswerPaidInTests(true);
+        Run("click btnSelected");
+        Assert.Contains("btnSelected: button, image btn_play", Commands.Show());
+        SceneManager.LoadScene(SceneName.SCENE_SONG_SELECTION);
+        Run("wait 1", "click btnSelected");
+        Assert.Contains("\"Star Gate\"", Commands.Show());
+        Assert.Contains("popupSongConfirm: panel", Commands.Show());
+    }
+
+    [Fact]
+    public void PlayJudgesTapsShowsTheCountsAndKeepsANewBestScore()
+    {
+        PlayerPrefs.SetInt(SongPref.score + 0, 50);
+        ToSongSelection();
+        PlayerPrefs.SetInt("FirstGame", 1);
+        Run("network off", "click btnSelected", "click btnOk", "wait 1");
+        Assert.Equal(SceneName.SCENE_MAIN_PLAY, Scene);
+
+        Run("wait 2");
+        TapShownNote();
+        Assert.Equal((1, 100), (GameSetup.Instance.perfect, GameSetup.Instance.GetScore()));
+        string finish = Run("wait 14", "show");
+        foreach (string shown in new[] { "finishPanel: panel", "perfectText: \"1\"", "missText: \"12\"", "scoreText: \"100\"", "newhighScore: panel" })
+            Assert.Contains(shown, finish);
+        Assert.Equal(100, PlayerPrefs.GetInt(SongPref.score + 0));
+
+        Run("click btnOk", "wait 1");
+        Assert.Equal(SceneName.SCENE_SONG_SELECTION, Scene);
+        Assert.Contains("txtHightscore: \"100\"", Commands.Show());
+    }
+
+    [Fact]
+    public void TutorialWaitsForEachTapThenGoesBackToTheTitle()
+    {
+        Run("click btn_info", "wait 9.5");
+        Assert.Equal(SceneName.TUTORIAL, Scene);
+        Assert.Contains("pointIcon", Commands.Show());
+        for (int note = 0; note < 3; note++)
+        {
+            string waiting = Run("wait 3", "show");
+            Assert.DoesNotContain("nextbutton", waiting);
+            Assert.Single(Regex.Matches(waiting, "collider at"));
+            TapShownNote();
+            Run("wait 4");
+        }
+        Run("click nextbutton", "wait 0.5");
+        Assert.Equal(SceneName.SCENE_START, Scene);
+    }
+}
