@@ -20,11 +20,9 @@ namespace UnityEngine
         public static float timeScale { get; set; } = 1;
         public static float deltaTime { get; private set; }
         public static float time => (float)timeAsDouble;
-        public static int frameCount { get; private set; }
 
         internal static void Advance()
         {
-            frameCount++;
             deltaTime = FrameTime * timeScale;
             timeAsDouble += deltaTime;
         }
@@ -34,7 +32,6 @@ namespace UnityEngine
             timeScale = 1;
             deltaTime = 0;
             timeAsDouble = 0;
-            frameCount = 0;
         }
     }
 

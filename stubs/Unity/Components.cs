@@ -104,12 +104,12 @@ namespace UnityEngine
         public TouchPhase phase { get; set; }
     }
 
-    /// <summary>The host sets the input for the next frame; it holds for that one frame.</summary>
+    /// <summary>The host sets the touches for the next frame; they hold for that one frame. As on a device, the
+    /// first touch also drives the mouse.</summary>
     public static class Input
     {
         static Touch[] nextTouches = new Touch[0];
-        static bool nextButton, button, previousButton;
-        static Vector3 nextMouse;
+        static bool button, previousButton;
 
         public static Touch[] touches { get; private set; } = new Touch[0];
         public static Vector3 mousePosition { get; private set; }
@@ -119,26 +119,20 @@ namespace UnityEngine
 
         public static void SetTouches(params Touch[] next) => nextTouches = next;
 
-        public static void SetMouse(Vector3 position, bool held)
-        {
-            nextMouse = position;
-            nextButton = held;
-        }
-
         internal static void Advance()
         {
             touches = nextTouches;
             nextTouches = new Touch[0];
             previousButton = button;
-            button = nextButton;
-            mousePosition = nextMouse;
+            button = touches.Length > 0;
+            if (button) mousePosition = touches[0].position;
         }
 
         internal static void Reset()
         {
             nextTouches = touches = new Touch[0];
-            nextButton = button = previousButton = false;
-            nextMouse = mousePosition = Vector3.zero;
+            button = previousButton = false;
+            mousePosition = Vector3.zero;
         }
     }
 }

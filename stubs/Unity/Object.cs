@@ -21,7 +21,6 @@ namespace UnityEngine
         public static implicit operator bool(Object o) => !IsNull(o);
         public override bool Equals(object other) => other is Object o ? this == o : other == null && IsNull(this);
         public override int GetHashCode() => base.GetHashCode();
-        public override string ToString() => name;
 
         public static T Instantiate<T>(T original) where T : Object => Instantiate(original, null, false);
 
@@ -160,11 +159,7 @@ namespace UnityEngine
         }
     }
 
-    public class ScriptableObject : Object
-    {
-        public static T CreateInstance<T>() where T : ScriptableObject => (T)CreateInstance(typeof(T));
-        public static ScriptableObject CreateInstance(Type type) => (ScriptableObject)Activator.CreateInstance(type, true);
-    }
+    public class ScriptableObject : Object { }
 
     public class Transform : Component, IEnumerable
     {
