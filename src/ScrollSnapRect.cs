@@ -12,7 +12,7 @@ public class ScrollSnapRect : MonoBehaviour, IEndDragHandler
 {
     public int startingPage = 0;
     public int _currentPage;
-    public float decelerationRate = 10f;
+    private const float decelerationRate = 10f;
 
     private ScrollRect scrollRect;
     private Action<int> onActionEndDrag;

@@ -136,9 +136,8 @@ namespace UnityEngine
         public static Object Load(string path)
         {
             if (cache.TryGetValue(path, out Object found)) return found;
-            string file = Directory.Exists(Path.GetDirectoryName(Path.Combine(folder, path)))
-                ? Directory.GetFiles(Path.GetDirectoryName(Path.Combine(folder, path)), Path.GetFileName(path) + ".*").FirstOrDefault()
-                : null;
+            string directory = Path.GetDirectoryName(Path.Combine(folder, path));
+            string file = Directory.Exists(directory) ? Directory.GetFiles(directory, Path.GetFileName(path) + ".*").FirstOrDefault() : null;
             if (file == null) return null;
             Object asset;
             switch (Path.GetExtension(file))

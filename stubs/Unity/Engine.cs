@@ -114,7 +114,6 @@ namespace UnityEngine
         /// <summary>Sends the activation messages to an object and to its children that follow it.</summary>
         internal static void Activate(GameObject go, bool active, bool deep = true)
         {
-            if (go.activeSelf == false && active) return;
             foreach (Component c in go.components.ToList())
             {
                 if (!(c is MonoBehaviour b) || !b) continue;
