@@ -51,7 +51,6 @@ namespace UnityEngine
 
     public class SpriteRenderer : Behaviour
     {
-        public Sprite sprite;
         public Color color = Color.white;
     }
 
@@ -65,7 +64,6 @@ namespace UnityEngine
         public void Play(string stateName) => state = stateName;
         public void CrossFade(string stateName, float transitionDuration) => state = stateName;
         public void SetBool(string name, bool value) => bools[name] = value;
-        public bool GetBool(string name) => bools.TryGetValue(name, out bool value) && value;
     }
 
     public abstract class Collider2D : Behaviour
