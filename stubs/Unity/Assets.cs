@@ -41,7 +41,7 @@ namespace UnityEngine
         public static void LogError(object message) => Console.WriteLine("Error: " + message);
     }
 
-    public enum NetworkReachability { NotReachable, ReachableViaCarrierDataNetwork, ReachableViaLocalAreaNetwork }
+    public enum NetworkReachability { NotReachable, ReachableViaLocalAreaNetwork }
 
     public static class Application
     {

@@ -113,7 +113,6 @@ namespace UnityEngine
         public Transform transform => go.transform;
         public override string name { get => go.name; set => go.name = value; }
         public T GetComponent<T>() => go.GetComponent<T>();
-        public Component GetComponent(Type type) => go.GetComponent(type);
     }
 
     public class Behaviour : Component
