@@ -151,7 +151,7 @@ public class TapSystem : MonoBehaviour
     /// </summary>
     public TapPoint GetTapPoint(DataTap data, float time)
     {
-        if (time > Setting.greatTime * data.time)
+        if (time > Setting.greatTime * data.time && time <= data.time)
         {
             return TapPoint.Great;
         }

@@ -57,7 +57,7 @@ public class RankingTests : SceneTest
     {
         PlayerPrefs.SetInt("FirstGame", 1);
         ToSongSelection();
-        Run("click btnSelected", "click btnOk", "wait 3");
+        Run("click btnSelected", "click btnOk", "wait 2.8");
         TapShownNote();
         Run("wait 14", "click btnInputRanking", "click btnOkName");
         Assert.Contains("txtMessage: \"ユーザー名は必須です\"", Commands.Show());

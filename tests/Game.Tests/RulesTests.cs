@@ -19,6 +19,7 @@ public class RulesTests : GameTest
         Assert.Equal(TapPoint.Great, tap.GetTapPoint(data, 0.9f));
         Assert.Equal(TapPoint.Nice, tap.GetTapPoint(data, 0.6f));
         Assert.Equal(TapPoint.Bad, tap.GetTapPoint(data, 0.2f));
+        Assert.Equal(TapPoint.Bad, tap.GetTapPoint(data, 1.1f));
     }
 
     [Fact]

@@ -76,7 +76,7 @@ public class SceneTests : SceneTest
         Run("network off", "click btnSelected", "click btnOk", "wait 1");
         Assert.Equal(SceneName.SCENE_MAIN_PLAY, Scene);
 
-        Run("wait 2");
+        Run("wait 1.8");
         TapShownNote();
         Assert.Equal((1, 100), (GameSetup.Instance.perfect, GameSetup.Instance.GetScore()));
         string finish = Run("wait 14", "show");
