@@ -63,7 +63,7 @@ public class PopupRanking : MonoBehaviour
         currentSongdata.songScore = 
             currentSongdata.songScore
             .OrderByDescending(x => x.score)
-            .OrderBy(x => System.DateTime.Parse(x.date)).ToList();
+            .ThenBy(x => System.DateTime.Parse(x.date)).ToList();
         int scrollTo = 0;
         for (int i = 0; i < currentSongdata.songScore.Count; i++) {
             GameObject go = Instantiate(itemPrefabs,content,false);

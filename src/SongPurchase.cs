@@ -13,7 +13,7 @@ public class SongPurchase{
     public static bool IsUnlock(string songID)
     {
         // A missing key reads as 0.
-        if (PlayerPrefs.GetInt(songID + "_Purchase") == 1)
+        if (PlayerPrefs.GetInt(songID + "_Purchase") != 1)
             return false;
         else
             return true;
