@@ -71,12 +71,24 @@ public class AudioManager : Singleton<AudioManager>
 
 	public void SetSoundVolume(float volume)
 	{
-
+		for(int i= 0 ; i < lstAudio.Count; i++)
+		{
+			if(gameAudios[i].type == AudioType.Sound)
+			{
+				lstAudio[i].volume = volume;
+			}
+		}
 	}
 
 	public void SetMusicVolume(float volume)
 	{
-
+		for(int i= 0 ; i < lstAudio.Count; i++)
+		{
+			if(gameAudios[i].type == AudioType.Music)
+			{
+				lstAudio[i].volume = volume;
+			}
+		}
 	}
 
 
@@ -232,16 +244,15 @@ public class AudioManager : Singleton<AudioManager>
 	public IEnumerator FadeIn(AudioName _audioName , float FadeTime)
 	{
 		AudioSource audioSource = GetAudioSongName(_audioName);
-		float startVolume = audioSource.volume;
+		float startVolume = gameAudios[lstAudio.IndexOf(audioSource)].volume;
+		audioSource.volume = 0;
+		audioSource.Play();
 
-		while(audioSource.volume > 0)
+		while(audioSource.volume < startVolume)
 		{
-			audioSource.volume += startVolume * Time.deltaTime / FadeTime;
+			audioSource.volume = Mathf.Min(startVolume, audioSource.volume + startVolume * Time.deltaTime / FadeTime);
 			yield return null;
 		}
-
-		audioSource.Stop();
-		audioSource.volume = startVolume;
 	}
 
 	/// <summary>

@@ -40,6 +40,8 @@ public class CharacterVoiceController : MonoBehaviour {
 
     public void PlayVoice(AudioClip clip)
     {
+        StopAllCoroutines();
+        StartCoroutine(IEOnEndAudio(clip, null));
     }
 
     public void PlayDelayVoice(AudioClip clip)

@@ -87,16 +87,12 @@ public class SongFade : MonoBehaviour
 	IEnumerator IEFadeIn(AudioSource audioSource, float FadeTime)
     {
         audioSource.volume = 0f;
-		var startVolume = audioSource.volume;
 
 		while (audioSource.volume < 1)
 		{
-			audioSource.volume += startVolume * Time.deltaTime / FadeTime;
+			audioSource.volume += Time.deltaTime / FadeTime;
 			yield return null;
 		}
-
-		audioSource.Stop();
-		audioSource.volume= startVolume;
     }
 	IEnumerator IEFadeOut(AudioSource audioSource, float FadeTime)
     {

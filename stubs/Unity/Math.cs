@@ -136,6 +136,7 @@ namespace UnityEngine
         public static float Clamp01(float value) => value < 0 ? 0 : value > 1 ? 1 : value;
         public static float Lerp(float a, float b, float t) => a + (b - a) * Clamp01(t);
         public static int Clamp(int value, int min, int max) => value < min ? min : value > max ? max : value;
+        public static float Min(float a, float b) => Math.Min(a, b);
         public static int Max(int a, int b) => Math.Max(a, b);
         public static int RoundToInt(float f) => (int)Math.Round(f, MidpointRounding.ToEven);
     }
