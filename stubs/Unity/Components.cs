@@ -7,13 +7,15 @@ namespace UnityEngine
     public class AudioSource : Behaviour
     {
         [SerializeField] float m_Volume = 1;
-        public AudioClip clip;
+        [SerializeField] AudioClip m_Clip;
         public bool loop;
         public bool playOnAwake = true;
         public bool mute;
         bool playing, paused;
 
         public float volume { get => m_Volume; set => m_Volume = Mathf.Clamp01(value); }
+        /// <summary>A source left without a clip stops.</summary>
+        public AudioClip clip { get => m_Clip; set { m_Clip = value; if (value == null) Stop(); } }
         public float time { get; set; }
         public bool isPlaying => playing && !paused;
 
