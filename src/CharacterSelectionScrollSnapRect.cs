@@ -109,6 +109,7 @@ public class CharacterSelectionScrollSnapRect : MonoBehaviour {
         else
         {
             view.lockScreen.SetActive(true);
+            CharacterSelectionScrollView.currentSelected = scrollSnapRect._currentPage;
             // The lock screen blocks input while the chosen character's clip plays. The scene
             // loads only after the clip ends.
             voiceController.OnEndAudio(voiceController.characterAudio[scrollSnapRect._currentPage].clipChoice, GoToSceneSongSelection);

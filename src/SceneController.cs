@@ -5,7 +5,7 @@ public enum NextSceneState { Forward, Back }
 
 /// <summary>
 /// Moves through the scenes in build order. sceneID is the build index of the current scene of the
-/// flow; GoToScene jumps by name and leaves it as it is.
+/// flow; GoToScene jumps by name and sets it, except for the Tutorial, a side trip that returns to it.
 /// </summary>
 public class SceneController : Singleton<SceneController>
 {
@@ -31,6 +31,8 @@ public class SceneController : Singleton<SceneController>
 
     public void GoToScene(string sceneName)
     {
+        if (sceneName != SceneName.TUTORIAL)
+            sceneID = SceneUtility.GetBuildIndexByScenePath(sceneName);
         SceneManager.LoadScene(sceneName);
     }
 

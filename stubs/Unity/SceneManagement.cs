@@ -16,7 +16,7 @@ namespace UnityEngine.SceneManagement
 
     public static class SceneManager
     {
-        static readonly List<(string name, Action build)> scenes = new List<(string, Action)>();
+        internal static readonly List<(string name, Action build)> scenes = new List<(string, Action)>();
         static Scene active = new Scene { buildIndex = -1 };
 
         /// <summary>The host's call: adds a scene at the next build index.</summary>
@@ -25,7 +25,7 @@ namespace UnityEngine.SceneManagement
         public static Scene GetActiveScene() => active;
 
         public static void LoadScene(string sceneName, LoadSceneMode mode = LoadSceneMode.Single) =>
-            LoadScene(scenes.FindIndex(s => s.name == sceneName), mode);
+            LoadScene(SceneUtility.GetBuildIndexByScenePath(sceneName), mode);
 
         /// <summary>Takes effect at the end of the frame. Single removes every object not kept by DontDestroyOnLoad.</summary>
         public static void LoadScene(int sceneBuildIndex, LoadSceneMode mode = LoadSceneMode.Single)
@@ -52,5 +52,11 @@ namespace UnityEngine.SceneManagement
             scenes.Clear();
             active = new Scene { buildIndex = -1 };
         }
+    }
+
+    public static class SceneUtility
+    {
+        /// <summary>The stand-in's scenes have no folder: a scene's path is its name. -1 when not in the build.</summary>
+        public static int GetBuildIndexByScenePath(string scenePath) => SceneManager.scenes.FindIndex(s => s.name == scenePath);
     }
 }

@@ -58,6 +58,10 @@ public class RulesTests : GameTest
         Assert.Equal(("SelectSong", 2), (SceneManager.GetActiveScene().name, controller.sceneID));
         Assert.Same(controller, SceneController.Instance);
         Assert.Equal(new[] { "SelectSong object" }, System.Array.ConvertAll(Object.FindObjectsOfType<Transform>(), t => t.name)[1..]);
+
+        controller.GoToScene("Main C");
+        Engine.RunFrame();
+        Assert.Equal(("Main C", 3), (SceneManager.GetActiveScene().name, controller.sceneID));
     }
 
     [Fact]
