@@ -45,6 +45,9 @@ public static class Commands
 
     static string Click(string name, int index)
     {
+        Transform cover = Object.FindObjectsOfType<Transform>().FirstOrDefault(t => Scenes.covers.Contains(t.name));
+        if (cover != null)
+            return cover.name + " covers the screen";
         Button button = Object.FindObjectsOfType<Button>().Where(b => b.name == name).ElementAtOrDefault(index);
         if (button == null)
             return "No active button " + name + (index > 0 ? " " + index : "");

@@ -10,6 +10,9 @@ public static class Scenes
     /// <summary>The objects that `show` reports as panels while they are active.</summary>
     public static readonly HashSet<string> panels = new HashSet<string>();
 
+    /// <summary>The panels the scripts raise to block input: while one is active, `click` refuses.</summary>
+    public static readonly HashSet<string> covers = new HashSet<string> { "lockScene", "lockScreen", "img_lock_scene", "loading" };
+
     /// <summary>Registers the six scenes in build order.</summary>
     public static void Register()
     {
@@ -346,7 +349,7 @@ public static class Scenes
             var animation = root.AddComponent<SpecialTapAnimation>();
             animation.dataTap = data;
             for (int frame = 0; frame < 3; frame++)
-                animation.spriteSheet.Add(Obj<SpriteRenderer>("frame" + frame, root.transform));
+                animation.spriteSheet.Add(Obj<SpriteRenderer>("frame" + frame, root.transform, frame == 0));
             var tap = Obj<TapSystem>("specialTapNote", root.transform, false);
             tap.gameObject.AddComponent<CircleCollider2D>().radius = 0.5f;
             tap.touchEffectPrefab = effect;

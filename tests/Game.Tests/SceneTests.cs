@@ -11,6 +11,7 @@ public class SceneTests : SceneTest
     {
         Run("click btn_start");
         Assert.Equal(SceneName.SCENE_START, Scene);
+        Assert.Equal("lockScene covers the screen", Run("click btn_start"));
         Run("wait 1.5");
         Assert.Equal(SceneName.SCENE_CHARACTER_SELECTION, Scene);
     }
