@@ -48,8 +48,8 @@ public class DataHandle : Singleton<DataHandle>
         // ".xml" is appended, e.g. "player" reads persistentDataPath/player.xml.
         string _destinationnPath = Application.persistentDataPath + "/" + fileName+".xml";
 		XmlSerializer serializer = new XmlSerializer(typeof(T));
-        // A missing file is created empty so FileMode.Open below finds it; its empty content still
-        // goes to the deserializer.
+        // A missing file is created empty so FileMode.Open below finds it; an empty file loads as
+        // default(T).
         if (!File.Exists(_destinationnPath))
         {
             Debug.Log("" + _destinationnPath + " file not exists.(loadfile)");
@@ -61,6 +61,8 @@ public class DataHandle : Singleton<DataHandle>
 
         using (FileStream stream = new FileStream(_destinationnPath, FileMode.Open))
         {
+            if (stream.Length == 0)
+                return default(T);
             XmlReaderSettings _settings = new XmlReaderSettings();
             // DTDs are refused and no resolver is set, so external entities are never fetched; a
             // file with a DOCTYPE throws.

@@ -166,5 +166,7 @@ public class RulesTests : GameTest
         Note loaded = DataHandle.Instance.LoadData<Note>("note");
 
         Assert.Equal((2, 4.5f, 7, true), (loaded.stringIndex, loaded.time, loaded.anglePart, loaded.isHold));
+        Assert.Null(DataHandle.Instance.LoadData<Note>("missing"));
+        Assert.Null(DataHandle.Instance.LoadData<Note>("missing"));
     }
 }
