@@ -329,6 +329,14 @@ public class FinishPanelUI : MonoBehaviour
 		for (int i = 0; i < difficultLists.Count; i++) {
 			difficultLists [i].color = new Color (1f, 1f, 1f, 0.5f);
 		}
+
+		// OnEnable adds these listeners again, so each click runs its handler once.
+		btnRanking.onClick.RemoveAllListeners ();
+		btnInputRanking.onClick.RemoveAllListeners ();
+		btnFireworks.onClick.RemoveAllListeners ();
+		popupRanking.btnExit.onClick.RemoveAllListeners ();
+		inputUserNameRanking.btnCancel.onClick.RemoveAllListeners ();
+		inputUserNameRanking.btnOk.onClick.RemoveAllListeners ();
 	}
 
 	void GoToSceneSongSelection ()

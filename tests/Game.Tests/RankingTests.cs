@@ -59,7 +59,10 @@ public class RankingTests : SceneTest
         ToSongSelection();
         Run("click btnSelected", "click btnOk", "wait 2.8");
         TapShownNote();
-        Run("wait 14", "click btnInputRanking", "click btnOkName");
+        Run("wait 14");
+        GameSetup.Instance.finishPanel.SetActive(false);
+        GameSetup.Instance.finishPanel.SetActive(true);
+        Run("click btnInputRanking", "click btnOkName");
         Assert.Contains("txtMessage: \"ユーザー名は必須です\"", Commands.Show());
         Run("type inputName Aoi★", "click btnOkName");
         Assert.Contains("txtMessage: \"ユーザー名は特殊文字が使って出来ません\"", Commands.Show());
@@ -68,6 +71,7 @@ public class RankingTests : SceneTest
         Run("type inputName あおい7", "click btnOkName", "wait 0.5");
         Assert.Equal("{\"data\":{\"name\":\"あおい7\",\"score\":100}}", UserInfo());
         Assert.Matches(@"\* \d+\. あおい7 100", Rows());
+        Assert.Single(Regex.Matches(Rows(), "あおい7"));
         Assert.Contains("btnInputRanking: button (not interactable)", Commands.Show());
     }
 
