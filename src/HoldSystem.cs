@@ -178,6 +178,7 @@ public class HoldSystem : MonoBehaviour
             yield return new WaitForSeconds(1);
             CreateTextJudment(TapPoint.Great, transform.position);
             GameSetup.Instance.AddPoint(TapPoint.Great);
+            timeCount++;
         }
     }
     private void OnMouseUp()
