@@ -58,6 +58,7 @@ public class ServiceAPI : MonoBehaviour
 		if(callback != null){
 			callback();
 		}
+		www.Dispose();
 	}
 	IEnumerator IEPOST(string url, string action, WWWForm newWWWForm, Action<string> callback){
 		Debug.Log(url+action);
@@ -80,6 +81,7 @@ public class ServiceAPI : MonoBehaviour
 			if(callback != null)
 				callback(www.downloadHandler.text);
 		}
+		www.Dispose();
 	}
 	public void GET(string url, string action, Action<string> data, Action callback){
 		StartCoroutine(IEGET(url, action, data, callback));
@@ -108,6 +110,7 @@ public class ServiceAPI : MonoBehaviour
 		if(callback != null){
 			callback();
 		}
+		www.Dispose();
 	}
 
 	private string ShaHash512(string message, string key)

@@ -23,7 +23,7 @@ namespace UnityEngine.Networking
         public string text { get; internal set; }
     }
 
-    public class UnityWebRequest
+    public class UnityWebRequest : IDisposable
     {
         static readonly HttpClient client = new HttpClient { Timeout = TimeSpan.FromSeconds(10) };
         readonly HttpRequestMessage request;
@@ -40,6 +40,8 @@ namespace UnityEngine.Networking
             new UnityWebRequest(new HttpRequestMessage(HttpMethod.Post, uri) { Content = new FormUrlEncodedContent(formData.fields) });
 
         public void SetRequestHeader(string name, string value) => request.Headers.TryAddWithoutValidation(name, value);
+
+        public void Dispose() => request.Dispose();
 
         /// <summary>Sends the request and waits for the answer, so a run repeats the same frames; the operation is done when it returns.</summary>
         public AsyncOperation Send()
