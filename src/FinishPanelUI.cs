@@ -67,7 +67,7 @@ public class FinishPanelUI : MonoBehaviour
 		if (IsNoInternetConnection ()) {
 			
 		} else {
-			ServiceAPI.instance.GET ("http://api.rhythm-game.example/api/version/1.0.1",
+			ServiceAPI.instance.GET ("https://api.rhythm-game.example/api/version/1.0.1",
 			"/user/info?song_id=" + selectedSong.ID,
 			OnOffButtonInputRanking,
 			null);
@@ -127,7 +127,7 @@ public class FinishPanelUI : MonoBehaviour
 					inputUserNameRanking.Enable ();
 					inputUserNameRanking.SetInputName (userPrevName);
 				}else{
-					ServiceAPI.instance.GET ("http://api.rhythm-game.example/api/version/1.0.1",
+					ServiceAPI.instance.GET ("https://api.rhythm-game.example/api/version/1.0.1",
 					"/user/info?song_id=" + selectedSong.ID,
 					SetFullInputName,
 					null);
@@ -149,7 +149,7 @@ public class FinishPanelUI : MonoBehaviour
 	void Update() 
 	{
 		if (IsNoInternetConnection () == false && isGetScoreSuccessful == false && isLoadingScore == false) {
-			ServiceAPI.instance.GET ("http://api.rhythm-game.example/api/version/1.0.1",
+			ServiceAPI.instance.GET ("https://api.rhythm-game.example/api/version/1.0.1",
 				"/user/info?song_id=" + selectedSong.ID,
 				OnOffButtonInputRanking,
 				null);
@@ -262,7 +262,7 @@ public class FinishPanelUI : MonoBehaviour
 		newRankingData.song_id = selectedSong.ID;
 		newRankingData.character_id = (CharacterSelectionScrollView.currentSelected);
 
-		ServiceAPI.instance.POST ("http://api.rhythm-game.example/api/version/1.0.1",
+		ServiceAPI.instance.POST ("https://api.rhythm-game.example/api/version/1.0.1",
 			"/post-ranking",
 			newRankingData.GetWWWForm (),
 			HandleAfterPost

@@ -145,7 +145,7 @@ public class SongSelection : MonoBehaviour
 
     public void GetHighScoreRankingOnline(int index)
     {
-        ServiceAPI.instance.GET("http://ranking.example/api/version/1.0.1", "/list-ranking?song_id=" + songData.list[index].ID, GetDataRankingOnline, null);
+        ServiceAPI.instance.GET("https://ranking.example/api/version/1.0.1", "/list-ranking?song_id=" + songData.list[index].ID, GetDataRankingOnline, null);
     }
 
     /// <summary>

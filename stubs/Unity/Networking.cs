@@ -1,5 +1,5 @@
 // Stand-in for the Unity engine's web requests (not the real engine): real HTTP through
-// HttpClient, so the standard http_proxy setting applies.
+// HttpClient, so the standard http_proxy and https_proxy settings apply.
 using System;
 using System.Collections.Generic;
 using System.Net.Http;

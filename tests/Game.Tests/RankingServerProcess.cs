@@ -5,16 +5,21 @@ using System.Net;
 using System.Net.Http;
 using System.Net.Sockets;
 using System.Runtime.CompilerServices;
+using System.Runtime.InteropServices;
 using System.Threading;
 
 /// <summary>
 /// Starts the ranking server stand-in on a free loopback port for this test run, and points the
-/// game's web requests at it through the standard http_proxy setting before any is sent.
+/// game's web requests at it through the standard https_proxy and SSL_CERT_FILE settings before any is sent.
 /// </summary>
 static class RankingServerProcess
 {
     static Process server;
     public static string Url;
+
+    /// <summary>The TLS library reads SSL_CERT_FILE from the process environment itself.</summary>
+    [DllImport("libc")]
+    static extern int setenv(string name, string value, int overwrite);
 
     [ModuleInitializer]
     internal static void Start()
@@ -23,7 +28,9 @@ static class RankingServerProcess
         listener.Start();
         Url = "http://127.0.0.1:" + ((IPEndPoint)listener.LocalEndpoint).Port;
         listener.Stop();
-        Environment.SetEnvironmentVariable("http_proxy", Url);
+        string ca = Path.Combine(Path.GetTempPath(), "ranking-ca-" + Guid.NewGuid().ToString("N") + ".pem");
+        Environment.SetEnvironmentVariable("https_proxy", Url);
+        setenv("SSL_CERT_FILE", ca, 1);
 
         string build = AppContext.BaseDirectory;
         string root = build;
@@ -31,8 +38,8 @@ static class RankingServerProcess
             root = Path.GetDirectoryName(root.TrimEnd('/'));
         string configuration = new DirectoryInfo(build.TrimEnd('/')).Parent.Name;
         string dll = Path.Combine(root, "stubs", "RankingServer", "bin", configuration, "net10.0", "RankingServer.dll");
-        server = Process.Start(new ProcessStartInfo("dotnet", $"\"{dll}\" --urls {Url}") { RedirectStandardOutput = true });
-        AppDomain.CurrentDomain.ProcessExit += (sender, e) => server.Kill(true);
+        server = Process.Start(new ProcessStartInfo("dotnet", $"\"{dll}\" --urls {Url} --ca \"{ca}\"") { RedirectStandardOutput = true });
+        AppDomain.CurrentDomain.ProcessExit += (sender, e) => { server.Kill(true); File.Delete(ca); };
     }
 
     /// <summary>Waits until the server answers, for at most 30 s.</summary>
