@@ -24,7 +24,7 @@ public class PlayNoteSong : MonoBehaviour
 
     private void Awake()
     {
-        Song song = Singleton<GameSetup>.Instance.GetCurrentSong();
+        Song song = GameSetup.Instance.GetCurrentSong();
         string jsonDesign = song.design.ToString();
         Debug.Log(song.nameOfSong);
         Debug.Log(song.design.name);
@@ -36,14 +36,14 @@ public class PlayNoteSong : MonoBehaviour
     // Update is called once per frame
     private void Update()
     {
-        if (!Singleton<GameSetup>.Instance.isPlaying)
+        if (!GameSetup.Instance.isPlaying)
             return;
 
         // Compares whole seconds, so the game ends once playback enters the clip's last second,
         // for example 119.2 s into a 119.6 s clip.
         if ((int)audio.time == (int)audio.clip.length)
         {
-            Singleton<GameSetup>.Instance.GameOver();
+            GameSetup.Instance.GameOver();
             return;
         }
 
@@ -124,7 +124,7 @@ public class PlayNoteSong : MonoBehaviour
     {
         Vector2 randomPosition = GetPositionInCircle(note);
 
-        GameObject note1 = Singleton<PoolingSystem>.Instance.CreateNewObjectInPool(PoolID.Note);
+        GameObject note1 = PoolingSystem.Instance.CreateNewObjectInPool(PoolID.Note);
         note1.transform.position = randomPosition;
     }
 

@@ -32,7 +32,7 @@ public class StartSceneController : MonoBehaviour
             // The scene is locked so the start tap can't fire twice while the voice clip plays
             // before the scene change.
             lockScene.SetActive(true);
-            Singleton<AudioManager>.Instance.OnEndAudio(AudioName.CharacterSelect, GoToSceneCharaterSelection);
+            AudioManager.Instance.OnEndAudio(AudioName.CharacterSelect, GoToSceneCharaterSelection);
         });
 
         btn_ok.onClick.AddListener(() =>
@@ -60,7 +60,7 @@ public class StartSceneController : MonoBehaviour
             popupExitConfirm.SetActive(true);
         });
 
-        AdRequest adsRequest = Singleton<RequestAds>.Instance.adsRequest;
+        AdRequest adsRequest = RequestAds.Instance.adsRequest;
     }
 
     private void GoToSceneCharaterSelection()

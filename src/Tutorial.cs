@@ -210,7 +210,7 @@ public class Tutorial : MonoBehaviour
     {
         Vector2 randomPosition = GetPositionInCircle(note);
 
-        GameObject note1 = Singleton<PoolingSystem>.Instance.CreateNewObjectInPool(PoolID.Note);
+        GameObject note1 = PoolingSystem.Instance.CreateNewObjectInPool(PoolID.Note);
         // Marks the pooled note's second child as a tutorial tap, so the prefab must keep a
         // TapSystem at child index 1.
         note1.transform.GetChild(1).GetComponent<TapSystem>().isTutorial = true;
