@@ -348,7 +348,7 @@ public class FinishPanelUI : MonoBehaviour
 	/// <summary>
 	/// Hides the fireworks after 15 seconds unless btnFireworks hides them first.
 	/// </summary>
-	IEnumerator IECountdownFirebase ()
+	IEnumerator IECountdownFireworks ()
 	{
 		yield return new WaitForSeconds (15f);
 
@@ -372,6 +372,6 @@ public class FinishPanelUI : MonoBehaviour
 		fireworks3.SetActive (true);
 		fireworks1.SetActive (true);
 
-		StartCoroutine (IECountdownFirebase ());
+		StartCoroutine (IECountdownFireworks ());
 	}
 }

@@ -124,8 +124,8 @@ public class PlayNoteSong : MonoBehaviour
     {
         Vector2 randomPosition = GetPositionInCircle(note);
 
-        GameObject note1 = PoolingSystem.Instance.CreateNewObjectInPool(PoolID.Note);
-        note1.transform.position = randomPosition;
+        GameObject noteObject = PoolingSystem.Instance.CreateNewObjectInPool(PoolID.Note);
+        noteObject.transform.position = randomPosition;
     }
 
     /// <summary>

@@ -119,9 +119,9 @@ public class ServiceAPI : MonoBehaviour
 		System.Text.ASCIIEncoding encoding = new System.Text.ASCIIEncoding();
 		byte[] keyByte = encoding.GetBytes(key);
 		byte[] messageBytes = encoding.GetBytes(message);
-		using (var hmacsha1 = new HMACSHA512(keyByte))
+		using (var hmacsha512 = new HMACSHA512(keyByte))
 		{
-			byte[] hashMessage = hmacsha1.ComputeHash(messageBytes);
+			byte[] hashMessage = hmacsha512.ComputeHash(messageBytes);
 			return System.Convert.ToBase64String(hashMessage);
 		}
 	}

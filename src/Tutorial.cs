@@ -210,13 +210,13 @@ public class Tutorial : MonoBehaviour
     {
         Vector2 randomPosition = GetPositionInCircle(note);
 
-        GameObject note1 = PoolingSystem.Instance.CreateNewObjectInPool(PoolID.Note);
+        GameObject noteObject = PoolingSystem.Instance.CreateNewObjectInPool(PoolID.Note);
         // Marks the pooled note's second child as a tutorial tap, so the prefab must keep a
         // TapSystem at child index 1.
-        note1.transform.GetChild(1).GetComponent<TapSystem>().isTutorial = true;
-        note1.transform.position = randomPosition;
+        noteObject.transform.GetChild(1).GetComponent<TapSystem>().isTutorial = true;
+        noteObject.transform.position = randomPosition;
 
-        return note1;
+        return noteObject;
     }
 
     private int GetRandomRadius()
