@@ -202,8 +202,6 @@ public class AudioManager : Singleton<AudioManager>
 
 	AudioSource GetAudioSoundName(AudioName audioName)
 	{
-		AudioSource audioSrouce = null;
-
 		for(int i = 0; i < lstAudio.Count; i++)
 		{
 			if(gameAudios[i].name == audioName)
@@ -211,7 +209,7 @@ public class AudioManager : Singleton<AudioManager>
 				return lstAudio[i];
 			}
 		}
-		return audioSrouce;
+		return null;
 	}
 
 	void MuteMusic()

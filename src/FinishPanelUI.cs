@@ -260,7 +260,7 @@ public class FinishPanelUI : MonoBehaviour
 		newRankingData.name = inputUserNameRanking.GetText ();
 		newRankingData.score = GameSetup.Instance.GetScore ();
 		newRankingData.song_id = selectedSong.ID;
-		newRankingData.character_id = (CharacterSelectionScrollView.currentSelected);
+		newRankingData.character_id = CharacterSelectionScrollView.currentSelected;
 
 		ServiceAPI.instance.POST ("https://api.rhythm-game.example/api/version/1.0.1",
 			"/post-ranking",

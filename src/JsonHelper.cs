@@ -14,9 +14,7 @@ public class JsonHelper {
     /// </summary>
     public static List<T> ListFromJson<T>(string json)
     {
-        string newJson = json; 
-
-        WrapperList<T> wrapper = JsonUtility.FromJson<WrapperList<T>>(newJson);
+        WrapperList<T> wrapper = JsonUtility.FromJson<WrapperList<T>>(json);
 
         return wrapper.list;
     }

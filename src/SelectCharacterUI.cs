@@ -38,7 +38,7 @@ public class SelectCharacterUI : MonoBehaviour
 
 	public void CreateNewHeroItem (CharacterViewData charViewData)
 	{
-		GameObject go = (GameObject)Instantiate (itemPrefab); /* - Создание экземпляра */
+		GameObject go = Instantiate (itemPrefab); /* - Создание экземпляра */
 
 		go.transform.SetParent (container.transform);
 		go.GetComponent<RectTransform> ().localScale = Vector3.one;

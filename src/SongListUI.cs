@@ -40,7 +40,7 @@ public class SongListUI : MonoBehaviour
 
 	GameObject CreatePanel()
     {
-    	GameObject go = (GameObject)Instantiate(panel);
+    	GameObject go = Instantiate(panel);
         go.transform.parent = this.transform;	
 
         go.GetComponent<RectTransform>().localScale =  Vector3.one;

@@ -151,10 +151,9 @@ public class Tutorial : MonoBehaviour
 
         if (!notes[0].isHold)
         {
-            float time = 0;
             // Taps spawn 0.8 s early and holds 1.2 s early, matching the delayed mode in
             // PlayNoteSong.
-            time = notes[0].time - 0.8f;
+            float time = notes[0].time - 0.8f;
 
             if (timeGame >= time)
             {
@@ -166,8 +165,7 @@ public class Tutorial : MonoBehaviour
         }
         else
         {
-            float time = 0;
-            time = notes[0].time - 1.2f;
+            float time = notes[0].time - 1.2f;
 
             if (timeGame >= time)
             {
