@@ -342,7 +342,7 @@ public class FinishPanelUI : MonoBehaviour
 	void GoToSceneSongSelection ()
 	{
 		SceneController.Instance.SetNextState (NextSceneState.Back);
-		SceneController.Instance.LoadSceneAdditive ("AdsGame", "SelectSong");
+		SceneController.Instance.LoadSceneAdditive ("AdsGame", SceneName.SCENE_SONG_SELECTION);
 	}
 
 	/// <summary>

@@ -64,7 +64,7 @@ public class SongListUI : MonoBehaviour
     		if( songlist.list[i].ID  == ID )
     		{
     			songlist.SaveSelected(ID);
-    			SceneController.Instance.GoToScene( "Main C" );
+    			SceneController.Instance.GoToScene( SceneName.SCENE_MAIN_PLAY );
         	}
     	} 
     }

@@ -299,7 +299,7 @@ public class SongSelection : MonoBehaviour
     private void OnBack()
     {
         SceneController.Instance.SetNextState(NextSceneState.Back);
-        SceneController.Instance.LoadSceneAdditive("AdsGame", "SelectSong");
+        SceneController.Instance.LoadSceneAdditive("AdsGame", SceneName.SCENE_SONG_SELECTION);
         songFade.UnloadAllSong();
     }
 
@@ -312,7 +312,7 @@ public class SongSelection : MonoBehaviour
         if (PlayerPrefs.GetInt("FirstGame") == 0)
         {
             PlayerPrefs.SetInt("FirstGame", 1);
-            SceneController.Instance.GoToScene("Tutorial");
+            SceneController.Instance.GoToScene(SceneName.TUTORIAL);
             songFade.UnloadAllSong();
             return;
         }

@@ -47,7 +47,7 @@ public class StartSceneController : MonoBehaviour
 
         btn_info.onClick.AddListener(() =>
         {
-            SceneController.Instance.GoToScene("Tutorial");
+            SceneController.Instance.GoToScene(SceneName.TUTORIAL);
         });
 
         btn_ok_toturial.onClick.AddListener(() =>

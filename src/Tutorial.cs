@@ -135,7 +135,7 @@ public class Tutorial : MonoBehaviour
         // instead of moving forward.
         if (SceneController.Instance.sceneID == 0)
         {
-            SceneController.Instance.GoToScene("BeginScene");
+            SceneController.Instance.GoToScene(SceneName.SCENE_START);
         }
         else
         {
