@@ -68,7 +68,7 @@ public class FinishPanelUI : MonoBehaviour
 			
 		} else {
 			ServiceAPI.instance.GET ("https://api.rhythm-game.example/api/version/1.0.1",
-			"/user/info?song_id=" + selectedSong.ID,
+			ServiceConfig.ACTION_GET_USER_INFO + selectedSong.ID,
 			OnOffButtonInputRanking,
 			null);
 
@@ -128,7 +128,7 @@ public class FinishPanelUI : MonoBehaviour
 					inputUserNameRanking.SetInputName (userPrevName);
 				}else{
 					ServiceAPI.instance.GET ("https://api.rhythm-game.example/api/version/1.0.1",
-					"/user/info?song_id=" + selectedSong.ID,
+					ServiceConfig.ACTION_GET_USER_INFO + selectedSong.ID,
 					SetFullInputName,
 					null);
 					loading.SetActive (true);
@@ -150,7 +150,7 @@ public class FinishPanelUI : MonoBehaviour
 	{
 		if (IsNoInternetConnection () == false && isGetScoreSuccessful == false && isLoadingScore == false) {
 			ServiceAPI.instance.GET ("https://api.rhythm-game.example/api/version/1.0.1",
-				"/user/info?song_id=" + selectedSong.ID,
+				ServiceConfig.ACTION_GET_USER_INFO + selectedSong.ID,
 				OnOffButtonInputRanking,
 				null);
 			isLoadingScore = true;
@@ -204,13 +204,13 @@ public class FinishPanelUI : MonoBehaviour
 
 	void SaveScoreOffline()
 	{
-		int score = PlayerPrefs.GetInt ("SCORE_SONG_ID_" + selectedSong.ID, 0);
+		int score = PlayerPrefs.GetInt (SongPref.score + selectedSong.ID, 0);
 
 		// A strictly higher score is needed. On a tie the stored value stays and no fireworks
 		// show.
 		if (GameSetup.Instance.GetScore () > score) {
 			
-       		PlayerPrefs.SetInt ("SCORE_SONG_ID_" + selectedSong.ID, GameSetup.Instance.GetScore ());
+       		PlayerPrefs.SetInt (SongPref.score + selectedSong.ID, GameSetup.Instance.GetScore ());
 
 			OnFireworks ();
 		}
@@ -263,7 +263,7 @@ public class FinishPanelUI : MonoBehaviour
 		newRankingData.character_id = CharacterSelectionScrollView.currentSelected;
 
 		ServiceAPI.instance.POST ("https://api.rhythm-game.example/api/version/1.0.1",
-			"/post-ranking",
+			ServiceConfig.ACTION_POST_RANKING,
 			newRankingData.GetWWWForm (),
 			HandleAfterPost
 		);

@@ -121,7 +121,7 @@ public class SongSelection : MonoBehaviour
     {
         for (int i = 0; i < songData.list.Count; i++)
         {
-            bool isLock = PlayerPrefs.GetInt("LOCK_SONG_ID_" + songData.list[i].ID, songData.list[i].isLock ? 1 : 0) != 0;
+            bool isLock = PlayerPrefs.GetInt(SongPref.isLock + songData.list[i].ID, songData.list[i].isLock ? 1 : 0) != 0;
             lstSongIsLock.Add(isLock);
         }
     }
@@ -138,14 +138,14 @@ public class SongSelection : MonoBehaviour
     {
         for (int i = 0; i < songData.list.Count; i++)
         {
-            int score = PlayerPrefs.GetInt("SCORE_SONG_ID_" + songData.list[i].ID, 0);
+            int score = PlayerPrefs.GetInt(SongPref.score + songData.list[i].ID, 0);
             lstHighScore.Add(score);
         }
     }
 
     public void GetHighScoreRankingOnline(int index)
     {
-        ServiceAPI.instance.GET("https://ranking.example/api/version/1.0.1", "/list-ranking?song_id=" + songData.list[index].ID, GetDataRankingOnline, null);
+        ServiceAPI.instance.GET("https://ranking.example/api/version/1.0.1", ServiceConfig.ACTION_GET_SONG_SCORE_RANKING + songData.list[index].ID, GetDataRankingOnline, null);
     }
 
     /// <summary>
